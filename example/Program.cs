@@ -1,5 +1,4 @@
-// The engine's part: builds the scene as the editor would have saved it, then runs a frame of 0.1 s at the start
-// and after each typed line, and prints what the screen shows.
+// The engine's part: builds the scene, runs a frame of 0.1 s at the start and after each line, and prints it.
 using System;
 using System.Linq;
 using TMPro;
@@ -23,7 +22,7 @@ network.AddComponent<NetworkManager>().PlayerPrefab = link;
 network.AddComponent<UnityTransport>();
 new GameObject("RelayManager").AddComponent<RelayManager>();
 code.AddComponent<CodeDisplay>()._text = code.AddComponent<TextMeshProUGUI>();
-names.AddComponent<NameManager>()._text = new GameObject("Text", names).AddComponent<TextMeshProUGUI>();
+names.AddComponent<NameManager>()._text = names.AddComponent<TextMeshProUGUI>();
 MainMenu mainMenu = menu.AddComponent<MainMenu>();
 mainMenu._createBtn = new GameObject("Create", menu).AddComponent<Button>();
 mainMenu._joinBtn = new GameObject("Join", menu).AddComponent<Button>();
@@ -31,8 +30,8 @@ mainMenu._joinScreenObj = joinScreen;
 joinScreen.AddComponent<JoinScreen>();
 foreach (GameObject box in new[] { names, joinScreen })
 {
-    new GameObject("Field", box).AddComponent<TMP_InputField>();
-    new GameObject("Button", box).AddComponent<Button>();
+    box.AddComponent<TMP_InputField>();
+    box.AddComponent<Button>();
 }
 joinScreen.SetActive(false);
 GameObject[] screens = { names, code, menu, joinScreen };

@@ -1,5 +1,4 @@
-// Stand-in for Netcode for GameObjects and Unity Transport: no network traffic, each copy of the game runs its
-// own session on this machine.
+// Stand-in for Netcode for GameObjects and its transport: no traffic, each copy of the game is its own session.
 using System;
 using Unity.Netcode.Transports.UTP;
 using Unity.Networking.Transport.Relay;
@@ -46,14 +45,8 @@ namespace Unity.Netcode
 
     public enum NetworkVariableWritePermission { Server, Owner }
 
-    public class NetworkVariable<T>
-    {
-        public T Value;
+    public class NetworkVariable<T>(T value = default, NetworkVariableWritePermission writePerm = default) { public T Value = value; }
 
-        public NetworkVariable(T value = default, NetworkVariableWritePermission writePerm = default) => Value = value;
-    }
-
-    // Runs where it is called.
     public class ServerRpcAttribute : Attribute { public bool RequireOwnership = true; }
 }
 
@@ -69,17 +62,14 @@ namespace Unity.Netcode.Transports.UTP
 
 namespace Unity.Networking.Transport.Relay
 {
-    // What the transport would connect to: nothing is sent here.
     public class RelayServerData { public RelayServerData(Allocation allocation, string connectionType) { } }
 }
 
 namespace Unity.Collections
 {
-    public struct FixedString32Bytes
+    public record struct FixedString32Bytes(string Value)
     {
-        private string _value;
-
-        public static implicit operator FixedString32Bytes(string value) => new() { _value = value };
-        public override string ToString() => _value ?? "";
+        public static implicit operator FixedString32Bytes(string value) => new(value);
+        public override string ToString() => Value;
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for Unity's sign-in and Relay services: sign-in succeeds, and a join code is kept as a file in the temp
-// folder, so that another copy of the game on this machine can join with it.
+// Stand-in for Unity's sign-in and Relay services: join codes are files in the temp folder, seen by every copy.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -16,9 +15,7 @@ namespace Unity.Services.Authentication
     public class AuthenticationService
     {
         public static AuthenticationService Instance { get; } = new();
-
         public bool IsSignedIn { get; private set; }
-
         public Task SignInAnonymouslyAsync() => Task.FromResult(IsSignedIn = true);
     }
 }
@@ -32,28 +29,26 @@ namespace Unity.Services.Relay.Models
 
 namespace Unity.Services.Relay
 {
-    public class RelayServiceException : Exception { public RelayServiceException(string message) : base(message) { } }
+    public class RelayServiceException(string message) : Exception(message) { }
 
     public class RelayService
     {
-        public static RelayService Instance { get; } = new();
+        public static RelayService Instance =>
+            AuthenticationService.Instance.IsSignedIn ? new() : throw new RelayServiceException("Not signed in");
 
-        public Task<Allocation> CreateAllocationAsync(int maxConnections) => SignedIn(new Allocation { AllocationId = Guid.NewGuid() });
+        public Task<Allocation> CreateAllocationAsync(int maxConnections) => Task.FromResult(new Allocation { AllocationId = Guid.NewGuid() });
 
         public Task<string> GetJoinCodeAsync(Guid allocationId)
         {
-            Task<string> joinCode = SignedIn(Guid.NewGuid().ToString("N")[..6].ToUpperInvariant());
-            File.WriteAllText(CodeFile(joinCode.Result), allocationId.ToString());
-            return joinCode;
+            string joinCode = Guid.NewGuid().ToString("N")[..6].ToUpperInvariant();
+            File.WriteAllText(CodeFile(joinCode), allocationId.ToString());
+            return Task.FromResult(joinCode);
         }
 
         public Task<JoinAllocation> JoinAllocationAsync(string joinCode) => File.Exists(CodeFile(joinCode))
-            ? SignedIn(new JoinAllocation())
-            : throw new RelayServiceException("No allocation has the join code " + joinCode);
+            ? Task.FromResult(new JoinAllocation())
+            : throw new RelayServiceException("Unknown join code " + joinCode);
 
-        private static string CodeFile(string joinCode) => Path.Combine(Path.GetTempPath(), "relay-join-code-" + joinCode);
-
-        private static Task<T> SignedIn<T>(T result) =>
-            AuthenticationService.Instance.IsSignedIn ? Task.FromResult(result) : throw new RelayServiceException("Not signed in");
+        private static string CodeFile(string joinCode) => Path.Combine(Path.GetTempPath(), "join-code-" + joinCode);
     }
 }

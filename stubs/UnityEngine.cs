@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine, its UI and TextMeshPro: a scene of GameObjects, the frame, gravity over the
-// ground plane y = 0, and the UI parts, drawing nothing.
+// Stand-in for the Unity engine, its UI and TextMeshPro: a scene, its frames and gravity; nothing is drawn.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,10 +44,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>() =>
-            GetComponent<T>() ?? Children.Select(child => child.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
+        public T GetComponentInChildren<T>() => Active().OfType<T>().FirstOrDefault();
 
-        // As a prefab is copied: each component a new one of its type, with its public fields copied.
+        private IEnumerable<Component> Active() =>
+            activeSelf ? Components.Concat(Children.SelectMany(child => child.Active())) : [];
+
+        // As a prefab is copied: new components of the same types, their public fields copied.
         internal GameObject Copy(GameObject parent, Vector3 position)
         {
             GameObject copy = new(name, parent) { activeSelf = activeSelf };
@@ -64,23 +65,19 @@ namespace UnityEngine
             return copy;
         }
 
-        private static List<Component> Active(IEnumerable<GameObject> objects) =>
-            objects.Where(o => o.activeSelf).SelectMany(o => o.Components.Concat(Active(o.Children))).ToList();
-
-        // Awake, Start and Update, each over all active objects before the next, then physics.
+        // Awake, Start and Update, each over all active objects before the next; then physics.
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            string[] phases = { "Awake", "Start", "Update" };
             for (int phase = 0; phase < 3; phase++)
             {
-                foreach (Component component in Active(Scene).Where(c => c.phase == phase))
+                foreach (Component component in Scene.SelectMany(o => o.Active()).Where(c => c.phase == phase).ToList())
                 {
                     component.phase = Math.Min(phase + 1, 2);
-                    component.GetType().GetMethod(phases[phase], BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
+                    component.GetType().GetMethod(new[] { "Awake", "Start", "Update" }[phase], BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(component, null);
                 }
             }
-            foreach (Rigidbody body in Active(Scene).OfType<Rigidbody>()) body.Fall(deltaTime);
+            foreach (Rigidbody body in Scene.SelectMany(o => o.Active()).OfType<Rigidbody>().ToList()) body.Fall(deltaTime);
         }
     }
 
@@ -106,18 +103,17 @@ namespace UnityEngine
 
     public enum KeyCode { Space }
 
-    // What the player holds and presses this frame.
     public static class Input
     {
         public static float Horizontal, Vertical;
         public static bool Space;
         public static float GetAxis(string axisName) => axisName == "Horizontal" ? Horizontal : Vertical;
-        public static bool GetKeyDown(KeyCode key) => key == KeyCode.Space && Space;
+        public static bool GetKeyDown(KeyCode key) => Space;
     }
 
     public enum ForceMode { Impulse }
 
-    // Mass 1 and 2 units tall: it rests on the ground with its position at y = 1.
+    // Mass 1, 2 units tall: at rest on the ground, its position is at y = 1.
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -140,12 +136,9 @@ namespace UnityEngine
             direction.y < 0 && origin.y <= maxDistance * -direction.y;
     }
 
-    public struct Vector3
+    public record struct Vector3(float x, float y, float z)
     {
         public static readonly Vector3 zero = new(), up = new(0, 1, 0), down = new(0, -1, 0);
-        public float x, y, z;
-
-        public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);

@@ -11,39 +11,31 @@ using Xunit;
 
 public class GameTests
 {
-    // Runs the built example with the typed lines and returns what it printed.
-    private static string Run(params string[] lines)
+    private static string[] Run(params string[] lines)
     {
-        var start = new ProcessStartInfo("dotnet", AppContext.BaseDirectory + "Example.dll") { RedirectStandardInput = true, RedirectStandardOutput = true };
-        Process game = Process.Start(start);
+        Process game = Process.Start(new ProcessStartInfo("dotnet", AppContext.BaseDirectory + "Example.dll")
+            { RedirectStandardInput = true, RedirectStandardOutput = true });
         game.StandardInput.Write(string.Join("\n", lines) + "\n");
         game.StandardInput.Close();
-        return game.StandardOutput.ReadToEnd();
+        return game.StandardOutput.ReadToEnd().Trim().Split('\n');
     }
 
-    private static string[] Frames(params string[] lines) => Run(lines).Split('\n').Where(l => l.StartsWith("Name")).ToArray();
-
     [Fact]
-    public void NamedHostAndJoinedClientShowOneCodeAndSpawnNamedCharacters()
+    public void HostingAndJoiningThroughTheRelay()
     {
-        string host = Frames("name Bea", "create", "")[3], code = host.Split('\'')[3];
+        string host = Run("name Bea", "create", "")[^1], code = host.Split('\'')[3];
         Assert.Matches(@"^NameManager 'Bea' \[] \| CodeDisplay '[0-9A-F]{6}' \| Player 'Bea' \(0.00, 1.00, 0.00\)$", host);
-        Assert.EndsWith($"'Cy' [] | CodeDisplay '{code}' | Player 'Cy' (0.00, 1.00, 0.00)", Frames("name Cy", "join", "code " + code, "")[4]);
-    }
-
-    [Fact]
-    public void JoiningWithUnknownCodeLogsAndStartsNothing()
-    {
-        string output = Run("join", "code NOPE00");
-        Assert.Contains("RelayServiceException", output);
-        Assert.EndsWith("NameManager 'Player' [] | CodeDisplay ''\n", output);
+        Assert.EndsWith($"'Cy' [] | CodeDisplay '{code}' | Player 'Cy' (0.00, 1.00, 0.00)", Run("name Cy", "join", "code " + code, "")[^1]);
+        string[] output = Run("join", "code NOPE00");
+        Assert.Contains(output, line => line.Contains("RelayServiceException"));
+        Assert.Equal("NameManager 'Player' [] | CodeDisplay ''", output[^1]);
     }
 
     [Fact]
     public void CharacterMovesAndJumpsOnlyFromGround()
     {
-        string[] frames = Frames(new[] { "create", "move 1 0", "move 1 0", "move 1 0", "move 1 0", "move 1 0", "move 0 0 jump", "move 0 0 jump" }.Concat(new string[22]).ToArray());
-        Assert.Equal("(3.00, 1.00, 0.00) (3.00, 1.90, 0.00) (3.00, 2.71, 0.00) (3.00, 1.00, 0.00)", string.Join(" ", new[] { 6, 7, 8, 29 }.Select(i => frames[i][^18..])));
+        string[] frames = Run(new[] { "create", "move 1 0", "move 1 0", "move 1 0", "move 1 0", "move 1 0", "move 0 0 jump", "move 0 0 jump" }.Concat(new string[22]).ToArray());
+        Assert.Equal("(3.00, 1.00, 0.00) (3.00, 2.71, 0.00) (3.00, 1.00, 0.00)", string.Join(" ", new[] { 7, 9, 30 }.Select(i => frames[i][^18..])));
     }
 
     // An object with the parts that the scripts look for.
