@@ -14,10 +14,10 @@ player.AddComponent<NetworkObject>();
 new GameObject("Name", player).AddComponent<TextMeshProUGUI>();
 link.AddComponent<PlayerLink>()._playerPrefab = player;
 link.AddComponent<NetworkObject>();
-GameObject.Scene.Clear(); // the prefabs are kept out of the scene
+GameObject.Scene.Clear(); // prefabs stay out of the scene
 
-GameObject network = new("NetworkManager"), code = new("CodeDisplay"), names = new("NameManager"), menu = new("MainMenu");
-GameObject joinScreen = new("JoinScreen");
+GameObject network = new("NetworkManager"), code = new("CodeDisplay"), names = new("NameManager"), menu = new("MainMenu"),
+    joinScreen = new("JoinScreen");
 network.AddComponent<NetworkManager>().PlayerPrefab = link;
 network.AddComponent<UnityTransport>();
 new GameObject("RelayManager").AddComponent<RelayManager>();
@@ -42,7 +42,6 @@ for (string line; (line = Console.ReadLine()) != null; Frame())
     string[] words = line.Split(' ');
     switch (words[0])
     {
-        // A button on a hidden screen cannot be pressed.
         case "name" or "code" when (words[0] == "name" ? names : joinScreen) is { activeSelf: true } box:
             box.GetComponentInChildren<TMP_InputField>().text = line[4..].Trim();
             box.GetComponentInChildren<Button>().onClick.Invoke();

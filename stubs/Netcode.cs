@@ -31,7 +31,6 @@ namespace Unity.Netcode
     public class NetworkObject : MonoBehaviour
     {
         public ulong OwnerClientId;
-
         public void SpawnWithOwnership(ulong clientId) => OwnerClientId = clientId;
     }
 
@@ -45,7 +44,11 @@ namespace Unity.Netcode
 
     public enum NetworkVariableWritePermission { Server, Owner }
 
-    public class NetworkVariable<T>(T value = default, NetworkVariableWritePermission writePerm = default) { public T Value = value; }
+    public class NetworkVariable<T>(T value = default, NetworkVariableWritePermission writePerm = default)
+    {
+        public T Value = value;
+        public readonly NetworkVariableWritePermission WritePerm = writePerm;
+    }
 
     public class ServerRpcAttribute : Attribute { public bool RequireOwnership = true; }
 }
@@ -55,7 +58,6 @@ namespace Unity.Netcode.Transports.UTP
     public class UnityTransport : MonoBehaviour
     {
         public RelayServerData RelayData;
-
         public void SetRelayServerData(RelayServerData data) => RelayData = data;
     }
 }
