@@ -20,7 +20,7 @@ GameObject network = new("NetworkManager"), code = new("CodeDisplay"), names = n
     joinScreen = new("JoinScreen");
 network.AddComponent<NetworkManager>().PlayerPrefab = link;
 network.AddComponent<UnityTransport>();
-new GameObject("RelayManager").AddComponent<RelayManager>();
+new GameObject("RelayManager").AddComponent<RelayManager>()._menu = menu;
 code.AddComponent<CodeDisplay>()._text = code.AddComponent<TextMeshProUGUI>();
 names.AddComponent<NameManager>()._text = names.AddComponent<TextMeshProUGUI>();
 MainMenu mainMenu = menu.AddComponent<MainMenu>();

@@ -12,6 +12,7 @@ public class RelayManager : MonoBehaviour
     private static RelayManager _instance;
 
     public static RelayManager Instance => _instance;
+    public GameObject _menu;
 
     private void Awake()
     {
@@ -54,6 +55,7 @@ public class RelayManager : MonoBehaviour
         catch (RelayServiceException e)
         {
             Debug.Log(e);
+            _menu.SetActive(true);
         }
     }
 
@@ -73,6 +75,7 @@ public class RelayManager : MonoBehaviour
         catch (RelayServiceException e)
         {
             Debug.Log(e);
+            _menu.SetActive(true);
         }
     }
 }

@@ -47,7 +47,6 @@ namespace Unity.Netcode
     public class NetworkVariable<T>(T value = default, NetworkVariableWritePermission writePerm = default)
     {
         public T Value = value;
-        public readonly NetworkVariableWritePermission WritePerm = writePerm;
     }
 
     public class ServerRpcAttribute : Attribute { public bool RequireOwnership = true; }

@@ -28,7 +28,7 @@ public class GameTests
         Assert.EndsWith($"'Cy' [] | CodeDisplay '{code}' | Player 'Cy' (0.00, 1.00, 0.00)", Run("name Cy", "join", "code " + code, "")[^1]);
         string[] output = Run("join", "code NOPE00");
         Assert.Contains(output, line => line.Contains("RelayServiceException"));
-        Assert.Equal("NameManager 'Player' [] | CodeDisplay ''", output[^1]);
+        Assert.Equal("NameManager 'Player' [] | CodeDisplay '' | MainMenu", output[^1]);
     }
 
     [Fact]
