@@ -8,7 +8,7 @@ public class PlayerController : NetworkBehaviour
     private float jumpForce = 10f;
 
     /// <summary>
-    /// FixedString32Bytes holds at most 32 bytes of UTF-8, so a longer name cannot be stored as is.
+    /// FixedString32Bytes holds at most 29 bytes of UTF-8, so a longer name cannot be stored as is.
     /// </summary>
     private NetworkVariable<Unity.Collections.FixedString32Bytes> _name = new NetworkVariable<Unity.Collections.FixedString32Bytes>(writePerm: NetworkVariableWritePermission.Owner);
     /// <summary>
